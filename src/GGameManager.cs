@@ -170,8 +170,8 @@ public class GGameManager : MonoBehaviour {
     }
 
     public void Btn_NextStage() {
-        // Loads block[curStage - 1]; StageClear has already advanced curStage, so block needs one
-        // prefab for every stage the player can reach, or this index goes out of range.
+        // Loads one of the later layouts, block[1] to block[13], at random; StageClear has already
+        // advanced curStage.
         BlockLoad(false);
         Invoke("ReadyGo", 0.5f);
         btn_NextStage.SetActive(false);
@@ -465,9 +465,9 @@ public class GGameManager : MonoBehaviour {
         }
         else
         {
-            // ranNum is not used; both branches load the prefab for the current stage.
+            // Later stages load a random layout from block[1] to block[13].
             int ranNum = Random.Range(1, 14);
-            gObj = (GameObject)Instantiate(block[curStage - 1]);
+            gObj = (GameObject)Instantiate(block[ranNum]);
             gObj.name = "Stage" + curStage.ToString();
         }
 
