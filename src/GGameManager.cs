@@ -309,6 +309,7 @@ public class GGameManager : MonoBehaviour {
                         if (!isFirstUserExplainOpen)
                         {
                             isFirstUserExplainOpen = true;
+                            panel_Explain.SetActive(true);
                         }
                     }
                 }
