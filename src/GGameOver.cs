@@ -202,8 +202,7 @@ public class GGameOver : MonoBehaviour {
         gold = (int)(stateComp.Point * 1.5f);
         label_gold.text = gold.ToString();
 
-        // Dividing as floats keeps the value fractional; with a TotalExp of 0 it would be NaN or
-        // infinity.
+        // Dividing as floats keeps the value fractional.
         progress_Exp.value = (float)stateComp.Exp / (float)stateComp.TotalExp;
     }
 

@@ -146,6 +146,9 @@ public class GState : MonoBehaviour {
 		if(firstLevel == 0)
 		{
 			firstUser = true;
+			level = 1;
+			exp = 0;
+			totalExp = 150;
 			PlayerPrefs.SetInt ("Level", 1);
 			PlayerPrefs.SetInt ("Exp", 0);
 			PlayerPrefs.SetInt ("Totalexp", 150);
