@@ -70,11 +70,12 @@ public class GGameManager : MonoBehaviour {
 
         soundCheck = PlayerPrefs.GetString("SoundOnOff");
 
-        // An empty value means no choice has been saved yet, so sound defaults to on; any stored
-        // value other than "On" counts as off.
+        // An empty value means no choice has been saved yet, so sound defaults to on and "On" is
+        // saved; any stored value other than "On" counts as off.
         if (soundCheck == string.Empty)
         {
             isSoundOn = true;
+            PlayerPrefs.SetString("SoundOnOff", "On");
         }
         else if (soundCheck == "On")
         {
@@ -95,8 +96,8 @@ public class GGameManager : MonoBehaviour {
         if (isSoundOn == true)
         {
             SoundOnOff(false);
-            // The saved string is read here in Awake and also by GItem.PlaySound, which plays only
-            // when it is exactly "On".
+            // The saved string is read in Awake, which saves "On" when nothing is saved yet, and by
+            // GItem.PlaySound and GReflectForce, which play only when it is exactly "On".
             PlayerPrefs.SetString("SoundOnOff", "Off");
         }
         else
