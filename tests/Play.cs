@@ -71,5 +71,10 @@ static class Play
         for (int i = 1; i <= boxes; i++) Type("hit Nest Box" + i);
     }
 
+    public static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected.x + ", " + expected.y + ", " + expected.z + "; was " + actual.x + ", " + actual.y + ", " + actual.z);
+    }
+
     public static bool Visible(string name) { return Program.Find(name) != null; }
 }
