@@ -33,14 +33,18 @@ public static class Scene
         return g;
     }
 
-    // A window that opens and closes by its scale and alpha tweens; it starts scaled to zero.
+    // A window starts scaled to zero; its scale and alpha tweens come after its scripts, which run first.
     static GameObject Window(string name)
     {
         GameObject g = Ui(name);
-        g.AddComponent<TweenScale>();
-        g.AddComponent<TweenAlpha>();
         g.transform.localScale = Vector3.zero;
         return g;
+    }
+
+    static void Tweens(GameObject window)
+    {
+        window.AddComponent<TweenScale>();
+        window.AddComponent<TweenAlpha>();
     }
 
     static GameObject Hidden(GameObject g)
@@ -219,6 +223,7 @@ public static class Scene
         gGameOver.btn_watchVideo = Ui("btn_watchVideo", gameOver);
         Ui("btn_Upload", gameOver);
         Ui("btn_Restart", gameOver);
+        Tweens(gameOver);
         GameObject rankingId = gGameOver.panel_RankingID = Hidden(Ui("panel_RankingID"));
         gGameOver.label_Id = Label("label_Id", rankingId);
         gGameOver.label_CheckMessage = Label("label_CheckMessage", rankingId);
@@ -233,6 +238,7 @@ public static class Scene
         grid.AddComponent<AddRankingItem>().Item = row;
         grid.AddComponent<UIGrid>();
         Ui("sp_close", rankingWindow);
+        Tweens(rankingWindow);
         ranking.p_Ranking = rankingWindow;
         ranking.scrollView = scrollView;
         ranking.rankGrid = grid;
@@ -250,6 +256,7 @@ public static class Scene
             taps["btn_Buy_Item0" + i] = store.BtnBuyClicked;
         }
         Ui("btn_StoreClose", storeWindow);
+        Tweens(storeWindow);
 
         GameObject howToPlayWindow = Window("panel_HowToPlay");
         GHowToPlay howToPlay = howToPlayWindow.AddComponent<GHowToPlay>();
@@ -258,6 +265,7 @@ public static class Scene
         howToPlay.explainTexture.mainTexture = howToPlay.bgTexture[0];
         Ui("btn_NextPage", howToPlayWindow);
         Ui("btn_HowToPlayClose", howToPlayWindow);
+        Tweens(howToPlayWindow);
         GameObject explain = Hidden(Ui("panel_Explain"));
 
         gMng.btn = menu;
