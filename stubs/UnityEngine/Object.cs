@@ -149,7 +149,6 @@ namespace UnityEngine
             foreach (Transform child in transform.children.ToArray())
                 child.gameObject.Wake();
         }
-
     }
 
     public class Component : Object
