@@ -194,8 +194,7 @@ public class JobTests
     public void A_watched_video_raises_the_gold_by_a_fifth_once()
     {
         Play.Returning();
-        Play.StartGame();
-        Play.Type("hit Nest Box1", "wait 62");
+        Play.PlayToResults(1);
         int gold = int.Parse(Play.Text("label_gold"));
         Play.Type("click btn_watchVideo");
         Assert.Equal(((int)(gold * 1.2f)).ToString(), Play.Text("label_gold"));
@@ -206,8 +205,7 @@ public class JobTests
     public void Restart_banks_the_gold_and_returns_to_the_menu()
     {
         Play.Returning();
-        Play.StartGame();
-        Play.Type("hit Nest Box1", "wait 62");
+        Play.PlayToResults(1);
         int gold = int.Parse(Play.Text("label_gold"));
         Play.Type("click btn_Restart", "wait 1");
         Assert.Equal(10000 + gold, PlayerPrefs.GetInt("Coin"));

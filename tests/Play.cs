@@ -64,6 +64,14 @@ static class Play
         Type("click btn_start", "wait 6.5");
     }
 
+    // Plays a game that knocks that many boxes into the nest, until the results window shows.
+    public static void PlayToResults(int boxes)
+    {
+        StartGame();
+        for (int i = 1; i <= boxes; i++) Type("hit Nest Box" + i);
+        Type("wait 62");
+    }
+
     // Knocks every box of the stage into the nest.
     public static void ClearStage(int stage)
     {

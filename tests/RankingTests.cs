@@ -21,12 +21,10 @@ public class RankingTests : IClassFixture<RankingTests.Server>
         public void Dispose() { app.StopAsync().Wait(); }
     }
 
-    // Plays a game that knocks that many boxes into the nest, then opens the upload popup.
     static void PlayAndUpload(int boxes)
     {
-        Play.Type("click btn_start", "wait 6.5");
-        for (int i = 1; i <= boxes; i++) Play.Type("hit Nest Box" + i);
-        Play.Type("wait 62", "click btn_Upload");
+        Play.PlayToResults(boxes);
+        Play.Type("click btn_Upload");
     }
 
     [Fact]
