@@ -79,15 +79,26 @@ public static class Program
         }
         else if (w[0] == "wait" && w.Length == 2)
             Run(Number(w[1]));
+        else if (w[0] == "where" && w.Length > 1)
+        {
+            string name = line.Trim().Substring(6).Trim();
+            GameObject g = Find(name);
+            Rigidbody body = g == null ? null : g.GetComponent<Rigidbody>();
+            Console.WriteLine(g == null ? "no visible " + name : name + " at " + Show(g.transform.position) + " turned " + Show(g.transform.eulerAngles)
+                + " sized " + Show(g.transform.localScale) + (body != null ? " moving " + Show(body.velocity) : ""));
+            return;
+        }
         else
         {
-            Console.WriteLine("commands: click NAME, type NAME TEXT, key KEY [SECONDS], drag X1 Y1 X2 Y2, hit A B, wait SECONDS");
+            Console.WriteLine("commands: click NAME, type NAME TEXT, key KEY [SECONDS], drag X1 Y1 X2 Y2, hit A B, wait SECONDS, where NAME");
             return;
         }
         Report();
     }
 
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+    static string Show(Vector3 v) { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", v.x, v.y, v.z); }
 
     static void Run(float seconds)
     {
@@ -114,8 +125,8 @@ public static class Program
         return true;
     }
 
-    // Prints what became visible or hidden (a parent stands for its children), the labels and sprites that
-    // changed on visible objects, and the sounds started.
+    // Prints what became visible or hidden (a parent stands for its children), the labels, sprites and textures
+    // that are new on visible objects, and the sounds started.
     static void Report()
     {
         foreach (GameObject g in Host.scene)
@@ -129,12 +140,12 @@ public static class Program
                 Console.WriteLine((now[g] ? "+" : "-") + g.name);
         }
         foreach (GameObject g in known)
-            foreach (MonoBehaviour c in new MonoBehaviour[] { g.GetComponent<UILabel>(), g.GetComponent<UISprite>() })
+            foreach (MonoBehaviour c in new MonoBehaviour[] { g.GetComponent<UILabel>(), g.GetComponent<UISprite>(), g.GetComponent<UITexture>() })
             {
-                if (c == null) continue;
-                string text = c is UILabel ? ((UILabel)c).text : ((UISprite)c).spriteName;
+                if (c == null || !now[g]) continue;
+                string text = c is UILabel ? ((UILabel)c).text : c is UISprite ? ((UISprite)c).spriteName : ((UITexture)c).mainTexture.name;
                 string old;
-                if (now[g] && (!texts.TryGetValue(c, out old) || old != text) && text != string.Empty) Console.WriteLine(g.name + ": " + text);
+                if ((!texts.TryGetValue(c, out old) || old != text) && text != string.Empty) Console.WriteLine(g.name + ": " + text);
                 texts[c] = text;
             }
         foreach (string clip in Host.sounds) Console.WriteLine("sound: " + clip);

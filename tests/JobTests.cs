@@ -71,7 +71,7 @@ public class JobTests
         Play.StartGame();
         GameObject handle = Play.Object("RacketHandle");
         Play.Type("drag 474 225 574 245");
-        Assert.Equal(-0.8f + 100 * 2.7f / 623.538f, handle.transform.position.x, 2);
+        Assert.StartsWith("RacketHandle at (-0.37, 1.94, -8.30) turned (", Play.Type("where RacketHandle"));
         Assert.Equal(new Vector2(100, 20), handle.GetComponent<GDrag>().touch_DeltaPos);
         float x = handle.transform.position.x;
         Play.Type("key LeftArrow 1");
@@ -226,8 +226,7 @@ public class JobTests
         Assert.Equal(new[] { "x1", "x5", "x1", "3500" }, new[] { "label_Item_01", "label_Item_02", "label_Item_03", "label_coin" }.Select(Play.Text));
         Play.Type("click btn_StoreClose", "wait 1");
         Assert.False(Play.Visible("panel_Store"));
-        Play.Type("click btn_start");
-        Assert.Equal(new[] { "1", "5", "1" }, new[] { "item01", "item02", "item03" }.Select(Play.Text));
+        Assert.Contains("item01: 1\nitem02: 5\nitem03: 1", Play.Type("click btn_start", "wait 6.5").Replace("\r", ""));
     }
 
     [Fact]
@@ -249,12 +248,9 @@ public class JobTests
     public void How_to_play_flips_its_two_pages_and_closes_to_the_menu()
     {
         Play.Returning();
-        Assert.Contains("+panel_HowToPlay", Play.Type("click btn_howtoplay"));
-        UITexture page = Play.Get<UITexture>("texture_Explain");
-        Play.Type("click btn_NextPage");
-        Assert.Equal("HowToPlay_02", page.mainTexture.name);
-        Play.Type("click btn_NextPage");
-        Assert.Equal("HowToPlay_01", page.mainTexture.name);
+        Assert.Contains("+panel_HowToPlay\ntexture_Explain: HowToPlay_01", Play.Type("click btn_howtoplay").Replace("\r", ""));
+        Assert.Contains("texture_Explain: HowToPlay_02", Play.Type("click btn_NextPage"));
+        Assert.Contains("texture_Explain: HowToPlay_01", Play.Type("click btn_NextPage"));
         string printed = Play.Type("click btn_HowToPlayClose", "wait 1");
         Assert.Contains("-panel_HowToPlay", printed);
         Assert.Contains("+btn_start", printed);
