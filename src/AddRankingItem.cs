@@ -35,6 +35,7 @@ public class AddRankingItem : MonoBehaviour {
 	
 		int rank = 1;
 		int count = 0;
+		SortedList left = new SortedList(sorter);
 
 		foreach(float i in sort){
 			
@@ -42,8 +43,11 @@ public class AddRankingItem : MonoBehaviour {
 			objects[count].transform.parent = this.transform;
 			objects[count].transform.localScale = new Vector3(1, 1, 1);
 			
-			// Finds the key by value, so two equal scores both show the first key found.
-			string s = sorter.GetKey(sorter.IndexOfValue(i)).ToString();
+			// Finds the key by value and takes it out of the copy, so equal scores each show their
+			// own key.
+			int index = left.IndexOfValue(i);
+			string s = left.GetKey(index).ToString();
+			left.RemoveAt(index);
 			
 		
 			// Drops the last five characters of the key; a key shorter than five characters throws

@@ -281,6 +281,9 @@ public class GGameManager : MonoBehaviour {
 
                 Camera.main.GetComponent<GCamera>().Cam_itween_event(11f, 00f, 00f, 00f, 00f, 00f, 00f, 15f, 1f);
                 BtnShow(true);
+                // As in Restart: no stray hits while the menu is open; btn_start turns it back on.
+                racket.GetComponent<BoxCollider>().enabled = false;
+                racket.transform.position = new Vector3(-0.8f, 1.85f, -8f);
 
                 gamePlaying = false;
             }

@@ -88,8 +88,9 @@ public class GItem : MonoBehaviour {
                 return;
             }
             PlaySound();
-            // Started by name, so StopCoroutine("StartPowerUp") could cancel it. Using it again
-            // within 10 s starts a second timer, and the first one turns the effect off early.
+            // Started by name, so StopCoroutine("StartPowerUp") cancels the running timer. Using it
+            // again within 10 s starts the 10 s over.
+            StopCoroutine("StartPowerUp");
             StartCoroutine("StartPowerUp");
             PlayerPrefs.SetInt("Item02", PlayerPrefs.GetInt("Item02") - 1);
         }
@@ -100,6 +101,7 @@ public class GItem : MonoBehaviour {
                 return;
             }
             PlaySound();
+            StopCoroutine("StartSpeedUp");
             StartCoroutine("StartSpeedUp");
             PlayerPrefs.SetInt("Item03", PlayerPrefs.GetInt("Item03") - 1);
         }

@@ -68,8 +68,8 @@ public class Ranking : MonoBehaviour {
 	public void Send_To_DB(string id, string score)
 	{
 		Debug.Log (id + "/" + score);
-		WWW www = new WWW("http://game-server.example/Smashball3D/web_cb.php?" + id +"&" + score);
-		WaitWWW (www);
+		WWW www = new WWW("http://game-server.example/Smashball3D/web_cb.php?" + WWW.EscapeURL(id) +"&" + score);
+		StartCoroutine(WaitWWW (www));
 	}
 	
 	// 랭킹 윈도우 클릭해서 열릴 때 자료

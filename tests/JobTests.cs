@@ -152,7 +152,7 @@ public class JobTests
     [Fact]
     public void Items_add_time_bigger_balls_and_faster_fire_for_10_s()
     {
-        Play.Returning("Item01", 1, "Item02", 1, "Item03", 2);
+        Play.Returning("Item01", 1, "Item02", 2, "Item03", 2);
         Play.StartGame();
         Assert.Equal("2", Play.Text("item03"));
         string printed = Play.Type("click Item_01");
@@ -165,7 +165,10 @@ public class JobTests
         GBallGenerate cannon = Play.Get<GBallGenerate>("Cannon");
         Assert.True(cannon.isPowerUp && cannon.isSpeedUp);
         Assert.Equal("1", Play.Text("item03"));
-        Play.Type("wait 10");
+        // Used again 5 s later, each lasts 10 s from the second use.
+        Play.Type("wait 5", "click Item_02", "click Item_03", "wait 6");
+        Assert.True(cannon.isPowerUp && cannon.isSpeedUp);
+        Play.Type("wait 4.1");
         Assert.False(cannon.isPowerUp || cannon.isSpeedUp);
     }
 

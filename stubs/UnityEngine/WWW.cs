@@ -41,6 +41,9 @@ namespace UnityEngine
             });
         }
 
+        // Form encoding, as a query string takes it: a space becomes '+', '&', '=', '?' and the like %XX.
+        public static string EscapeURL(string s) { return System.Net.WebUtility.UrlEncode(s); }
+
         public bool isDone { get { return request.IsCompleted; } }
         public string text { get { return request.Result[0]; } }
         public string error { get { return request.Result[1]; } }
