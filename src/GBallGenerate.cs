@@ -7,7 +7,7 @@ public class GBallGenerate : MonoBehaviour {
 	public GameObject ball;
 	public float power;
 
-	private GameObject ballPrap;
+	private GameObject newBall;
 
 	public GameObject racket;
 	//tank 가 움직일 방향
@@ -71,16 +71,16 @@ public class GBallGenerate : MonoBehaviour {
 	//공을 있는대로 만들어 주는 함수
 	void RotateTank()
 	{		
-		ballPrap = Instantiate(ball) as GameObject;
-		ballPrap.gameObject.name = ("ball");
-		ballPrap.transform.position = gameObject.transform.position;
+		newBall = Instantiate(ball) as GameObject;
+		newBall.gameObject.name = ("ball");
+		newBall.transform.position = gameObject.transform.position;
 
 		if (isPowerUp)
 		{
-			ballPrap.transform.GetChild(0).gameObject.SetActive(true);
+			newBall.transform.GetChild(0).gameObject.SetActive(true);
 
 			float randScale = UnityEngine.Random.Range(4.0f, 6.5f);
-			ballPrap.transform.localScale = new Vector3(randScale, randScale, randScale);
+			newBall.transform.localScale = new Vector3(randScale, randScale, randScale);
 		}
 
 		// Range is 1 to 3, so the negative side is chosen two times in three.
@@ -102,7 +102,7 @@ public class GBallGenerate : MonoBehaviour {
 				
 		gameObject.transform.rotation = Quaternion.Euler(new Vector3(randX,randZ,0));
 		// Every ball is removed after six seconds whether hit or not.
-		Destroy(ballPrap, 6.0f);
+		Destroy(newBall, 6.0f);
 			
 	}
 
@@ -117,7 +117,7 @@ public class GBallGenerate : MonoBehaviour {
 		// Upper bound varies from 560 to 629 with rand.
 		power = UnityEngine.Random.Range(570.0f, 580.0f + (float)rand);
 		//슛!!!
-		ballPrap.GetComponent<Rigidbody>().AddForce(gameObject.transform.forward * power);
+		newBall.GetComponent<Rigidbody>().AddForce(gameObject.transform.forward * power);
 	}
 	void FixedUpdate()
 	{

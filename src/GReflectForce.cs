@@ -82,8 +82,8 @@ public class GReflectForce : MonoBehaviour {
 			
 			collision.gameObject.GetComponent<Rigidbody> ().AddForce(xPower, yPower, zPower);
 
-			string sound_bool = PlayerPrefs.GetString("SoundOnOff");
-			if(sound_bool == "On")
+			string soundCheck = PlayerPrefs.GetString("SoundOnOff");
+			if(soundCheck == "On")
 			sound.Play ();
 		}
 	}
