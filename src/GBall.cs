@@ -10,7 +10,7 @@ public class GBall : MonoBehaviour {
 	void Start () {
 
 		if(gMng == null) {
-			gMng = GameObject.Find("GameManager").gameObject.GetComponent<GGameManager>();
+			gMng = GameObject.Find("GameManager").GetComponent<GGameManager>();
 		}
 
 		if(label_Bonus == null) {
@@ -52,10 +52,6 @@ public class GBall : MonoBehaviour {
 			// Each apple hit adds 200 bonus and 2 exp.
 			gMng.bonus += 200;
 			gMng.AddExp(2);
-
-			ContactPoint contact = collision.contacts[0];
-			Quaternion rot = Quaternion.FromToRotation(Vector3.up, contact.normal);
-			Vector3 pos = contact.point;
 
 			GameObject text = Instantiate(label_Bonus) as GameObject;
 			text.GetComponent<GHudText>().target = collision.gameObject;

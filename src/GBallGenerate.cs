@@ -72,7 +72,7 @@ public class GBallGenerate : MonoBehaviour {
 	void RotateTank()
 	{		
 		newBall = Instantiate(ball) as GameObject;
-		newBall.gameObject.name = ("ball");
+		newBall.name = "ball";
 		newBall.transform.position = gameObject.transform.position;
 
 		if (isPowerUp)
@@ -115,7 +115,7 @@ public class GBallGenerate : MonoBehaviour {
 		racket.GetComponent<GReflectForce>().Reset();
 		int rand = UnityEngine.Random.Range(-20, 50);
 		// Upper bound varies from 560 to 629 with rand.
-		power = UnityEngine.Random.Range(570.0f, 580.0f + (float)rand);
+		power = UnityEngine.Random.Range(570.0f, 580.0f + rand);
 		//슛!!!
 		newBall.GetComponent<Rigidbody>().AddForce(gameObject.transform.forward * power);
 	}

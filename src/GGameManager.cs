@@ -66,9 +66,7 @@ public class GGameManager : MonoBehaviour {
             state = gameObject.GetComponent<GState>();
         }
 
-        string soundCheck = string.Empty;
-
-        soundCheck = PlayerPrefs.GetString("SoundOnOff");
+        string soundCheck = PlayerPrefs.GetString("SoundOnOff");
 
         // An empty value means no choice has been saved yet, so sound defaults to on and "On" is
         // saved; any stored value other than "On" counts as off.
@@ -179,7 +177,7 @@ public class GGameManager : MonoBehaviour {
     }
 
     void ReadyGo() {
-        panel_MainUI.GetComponent<UIPanel>().alpha = 1f;
+        panel_MainUI.alpha = 1f;
         readyGo.GetComponent<GReadyGo>().ShowReady();
     }
 
@@ -202,7 +200,7 @@ public class GGameManager : MonoBehaviour {
             }
             // Showing the menu hides the in-game UI, and ReadyGo turns it back to 1; these two
             // alpha values must stay paired.
-            panel_MainUI.GetComponent<UIPanel>().alpha = 0f;
+            panel_MainUI.alpha = 0f;
         }
         else
         {

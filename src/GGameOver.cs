@@ -151,7 +151,7 @@ public class GGameOver : MonoBehaviour {
     {
         if (isUploadOK)
         {
-            label_Message.GetComponent<UILabel>().text = "Has already been registered";
+            label_Message.text = "Has already been registered";
         }
         else
         { 
@@ -171,9 +171,7 @@ public class GGameOver : MonoBehaviour {
         }
         else
         {
-            string _ID = label_Id.text;
-            string _point = stateComp.TotalScore.ToString();
-            gMng.GetComponent<GRanking>().UploadData(stateComp.TotalScore, _ID);
+            gMng.GetComponent<GRanking>().UploadData(stateComp.TotalScore, label_Id.text);
             panel_RankingID.SetActive(false);
             gameObject.GetComponent<UIPanel>().alpha = 1f;
         }
@@ -203,7 +201,7 @@ public class GGameOver : MonoBehaviour {
         label_gold.text = gold.ToString();
 
         // Dividing as floats keeps the value fractional.
-        progress_Exp.value = (float)stateComp.Exp / (float)stateComp.TotalExp;
+        progress_Exp.value = (float)stateComp.Exp / stateComp.TotalExp;
     }
 
     public void ShowAd()

@@ -10,7 +10,7 @@ public class GHudText : MonoBehaviour {
         // main camera's screen space and then into the UI camera's space.
         Camera cam = NGUITools.FindCameraForLayer(gameObject.layer);
         Vector3 m_point = Camera.main.WorldToScreenPoint(target.transform.position);
-        transform.position = cam.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(m_point.x, m_point.y, 0));
+        transform.position = cam.ScreenToWorldPoint(new Vector3(m_point.x, m_point.y, 0));
 	}
 	
 	// Update is called once per frame

@@ -59,9 +59,7 @@ public class GItem : MonoBehaviour {
 
     void PlaySound()
     {
-        string soundCheck = string.Empty;
-
-        soundCheck = PlayerPrefs.GetString("SoundOnOff");
+        string soundCheck = PlayerPrefs.GetString("SoundOnOff");
 
         if (soundCheck == "On")
         {
@@ -73,8 +71,7 @@ public class GItem : MonoBehaviour {
         if (itemIndex == 1)
         {
             // Item 1 is used up only if the clock was running and the time was actually added.
-            bool isCheck = AddTime();
-            if (isCheck)
+            if (AddTime())
             { 
                 PlaySound();
                 PlayerPrefs.SetInt("Item01", PlayerPrefs.GetInt("Item01") - 1);
@@ -122,8 +119,7 @@ public class GItem : MonoBehaviour {
     }
 
     bool AddTime() {
-        bool check = gameObject.GetComponent<GGameManager>().TimeAdd(10);
-        return check;
+        return gameObject.GetComponent<GGameManager>().TimeAdd(10);
     }
 
     void Display() {

@@ -39,7 +39,7 @@ public class GRanking : MonoBehaviour {
 		if( isShow == false )
 		{
 			scrollView.GetComponent<UIScrollView>().SetDragAmount (0, 0, false);
-			panel_GameOver.GetComponent<GGameOver>().label_Message.GetComponent<UILabel>().text = string.Empty;;
+			panel_GameOver.GetComponent<GGameOver>().label_Message.text = string.Empty;
 			tweenScaleComp.PlayForward();		// 열리는 애니메이션 플레이
 			tweenAlphaComp.PlayForward();
 
@@ -100,17 +100,17 @@ public class GRanking : MonoBehaviour {
 		yield return w;
 		if(w.text ==  "CreatData")
 		{
-			panel_GameOver.GetComponent<GGameOver>().label_Message.GetComponent<UILabel>().text = "Success : Score Upload OK!";
+			panel_GameOver.GetComponent<GGameOver>().label_Message.text = "Success : Score Upload OK!";
 			panel_GameOver.GetComponent<GGameOver>().isUploadOK = true;
 		}
 		else if(w.text == "UpdateData")
 		{
-			panel_GameOver.GetComponent<GGameOver>().label_Message.GetComponent<UILabel>().text = " Success : Score Update OK!";
+			panel_GameOver.GetComponent<GGameOver>().label_Message.text = " Success : Score Update OK!";
 			panel_GameOver.GetComponent<GGameOver>().isUploadOK = true;
 		}
 		else if(w.text == "NoUpdateData")
 		{
-			panel_GameOver.GetComponent<GGameOver>().label_Message.GetComponent<UILabel>().text = " Fail : The higher the score exists in your ID!";
+			panel_GameOver.GetComponent<GGameOver>().label_Message.text = " Fail : The higher the score exists in your ID!";
 			panel_GameOver.GetComponent<GGameOver>().isUploadOK = false;
 		}
 	}

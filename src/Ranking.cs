@@ -123,7 +123,6 @@ public class Ranking : MonoBehaviour {
 	{
 		sorter = new System.Collections.SortedList(obj);
 		
-		System.Collections.ArrayList arrKey = new System.Collections.ArrayList(obj.Keys);
 		System.Collections.ArrayList arrVal = new System.Collections.ArrayList(obj.Values);
 		arrVal.Sort();
 		arrVal.Reverse ();

@@ -94,8 +94,6 @@ namespace UnityEngine
             Host.scene.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
-
         public bool active { get { return activeSelf; } set { SetActive(value); } }
 
         public bool activeInHierarchy
