@@ -21,9 +21,9 @@ public class AddRankingItem : MonoBehaviour {
 
 		// The new row is read back as objects[rank], so rank must equal the list's current count
 		// or the wrong row gets filled.
-		objects.Add(Instantiate(Item, new Vector3(0, 0, 0), Quaternion.identity) as GameObject);
+		objects.Add(Instantiate(Item, Vector3.zero, Quaternion.identity) as GameObject);
 		objects[rank].transform.parent = this.transform;
-		objects[rank].transform.localScale = new Vector3(1, 1, 1);
+		objects[rank].transform.localScale = Vector3.one;
 		objects[rank].transform.GetChild(1).GetComponent<UILabel>().text = id;
 		objects[rank].transform.GetChild(2).GetComponent<UILabel>().text = (rank+1).ToString();
 		objects[rank].transform.GetChild(0).GetComponent<UILabel>().text = score.ToString();
@@ -39,9 +39,9 @@ public class AddRankingItem : MonoBehaviour {
 
 		foreach(float i in sort){
 			
-			objects.Add(Instantiate(Item, new Vector3(0, 0, 0), Quaternion.identity) as GameObject);
+			objects.Add(Instantiate(Item, Vector3.zero, Quaternion.identity) as GameObject);
 			objects[count].transform.parent = this.transform;
-			objects[count].transform.localScale = new Vector3(1, 1, 1);
+			objects[count].transform.localScale = Vector3.one;
 			
 			// Finds the key by value and takes it out of the copy, so equal scores each show their
 			// own key.

@@ -495,15 +495,15 @@ public class GGameManager : MonoBehaviour {
         {
             GameObject _gObj = (GameObject)GameObject.Instantiate(apple[0]);
             _gObj.transform.parent = tree[0].transform;
-            _gObj.transform.localPosition = new Vector3(0f, 00f, 00f);
+            _gObj.transform.localPosition = Vector3.zero;
             _gObj.transform.localRotation = Quaternion.Euler(new Vector3(1f, 1f, 1f));
-            _gObj.transform.localScale = new Vector3(1f, 1f, 1f);
+            _gObj.transform.localScale = Vector3.one;
             _gObj.name = "apples";
             GameObject _gObj2 = (GameObject)GameObject.Instantiate(apple[1]);
             _gObj2.transform.parent = tree[1].transform;
-            _gObj2.transform.localPosition = new Vector3(0f, 00f, 00f);
+            _gObj2.transform.localPosition = Vector3.zero;
             _gObj2.transform.localRotation = Quaternion.Euler(new Vector3(1f, 1f, 1f));
-            _gObj2.transform.localScale = new Vector3(1f, 1f, 1f);
+            _gObj2.transform.localScale = Vector3.one;
             _gObj2.name = "apples";
         }
     }

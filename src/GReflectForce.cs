@@ -29,7 +29,7 @@ public class GReflectForce : MonoBehaviour {
 
 	public void Reset()
 	{
-		direction = new Vector2(0f, 0f);
+		direction = Vector2.zero;
 		distance = 0f;
 	}
 	
