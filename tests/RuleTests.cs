@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The rules the jobs rest on, and the mended faults, typed through the example's console.
+// The rules the jobs rest on, typed through the example's console.
 public class RuleTests
 {
     [Fact]
